@@ -202,7 +202,7 @@ public class BotController : MonoBehaviour{
 
 	// Update is called once per frame
 	void Update () {
-		if((int)gm.gameState == (int) GameManager.State.GS_GAME){
+		if((int)gm.gameState == (int) GameManager.GameState.Play){
 			if(!isded){
 				
 				if(healthCurrent > 0){

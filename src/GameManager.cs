@@ -81,7 +81,7 @@ public class GameManager : MonoBehaviour
     public Text CurrencyText;
     public Image xpBar;
 
-    public void start() {
+    public void Start() {
 
         SPCurrentScores = PlayerPrefs.HasKey("SPCurrentScores") ? PlayerPrefs.GetInt("SPCurrentScores") : 20;
     }
@@ -225,6 +225,11 @@ public class GameManager : MonoBehaviour
     public GameObject totObj;
     public void LoadPlayerData()
     {
+        if (PlayerPrefs.HasKey("LevelCurrent"))
+        {
+            playerInfo.LevelCurrent = PlayerPrefs.GetInt("LevelCurrent");
+        }
+
         if (PlayerPrefs.HasKey("LevelEnded"))
         {
             playerInfo.LevelEnded = PlayerPrefs.GetInt("LevelEnded");

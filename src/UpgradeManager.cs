@@ -46,7 +46,7 @@ public class UpgradeManager : MonoBehaviour {
 		skillHeal = PlayerPrefs.GetInt ("skillHeal");
 		skillSwipe = PlayerPrefs.GetInt ("skillSwipe");
 		skillSearch = PlayerPrefs.GetInt ("skillSearch");
-		Horn = PlayerPrefs.GetInt ("horn");
+		Horn = PlayerPrefs.GetInt ("Horn");
 		if(skillHeal == 1){
 		btnHeal.SetActive(true);
 		}
@@ -60,14 +60,6 @@ public class UpgradeManager : MonoBehaviour {
     }
 
 	public void SavePP () {
-		// Each level adds 100 to a maximum, so level 3 gives 100 + 300 = 400. The level is read
-		// from PlayerPrefs, not from the fields.
-		GetComponent<PlayerController>().healthMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("healthLvl"));
-		GetComponent<PlayerController>().waterMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("waterLvl"));
-		GetComponent<PlayerController>().foodMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("foodLvl"));
-		GetComponent<PlayerController>().energyMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("agilityLvl"));
-		// Example: Skill_0_lvl 5 and Horn 1 give (1 + 0.5) * (1 + 1) = 3.
-		GetComponent<PlayerController>().dmg_multiplier = (1+PlayerPrefs.GetInt("Skill_0_lvl")/10f)*(1+PlayerPrefs.GetInt("Horn", 0));
 		PlayerPrefs.SetInt ("healthLvl", healthLvl);
 		PlayerPrefs.SetInt ("agilityLvl", agilityLvl);
 		PlayerPrefs.SetInt ("foodLvl", foodLvl);
@@ -75,7 +67,15 @@ public class UpgradeManager : MonoBehaviour {
 		PlayerPrefs.SetInt ("skillHeal", skillHeal);
 		PlayerPrefs.SetInt ("skillSwipe", skillSwipe);
 		PlayerPrefs.SetInt ("skillSearch", skillSearch);
-        PlayerPrefs.SetInt("horn", Horn);
+        PlayerPrefs.SetInt("Horn", Horn);
+		// Each level adds 100 to a maximum, so level 3 gives 100 + 300 = 400. The level is read
+		// from PlayerPrefs, just written from the fields.
+		GetComponent<PlayerController>().healthMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("healthLvl"));
+		GetComponent<PlayerController>().waterMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("waterLvl"));
+		GetComponent<PlayerController>().foodMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("foodLvl"));
+		GetComponent<PlayerController>().energyMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("agilityLvl"));
+		// Example: Skill_0_lvl 5 and Horn 1 give (1 + 0.5) * (1 + 1) = 3.
+		GetComponent<PlayerController>().dmg_multiplier = (1+PlayerPrefs.GetInt("Skill_0_lvl")/10f)*(1+PlayerPrefs.GetInt("Horn", 0));
         PlayerPrefs.SetInt("xpCurrency", gm.playerInfo.xpCurrency);
         PlayerPrefs.Save ();
 	}
