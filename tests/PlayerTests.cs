@@ -26,6 +26,9 @@ public class PlayerTests : Play
         Assert.Equal(GameManager.GameState.Pause, gm.gameState);
         Do("joy 0 1", "frames 20");
         Assert.Equal(0, player.position.z);
+        Do("frames 250");
+        Assert.Null(GameObject.Find("TutorHint"));
+        Assert.True(Find("Tutorial").activeSelf);
     }
 
     [Fact]

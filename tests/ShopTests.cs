@@ -69,6 +69,9 @@ public class ShopTests : Play
     {
         Game();
         var fox = Find("NeutralFox");
+        var start = fox.transform.position;
+        Do("frames 2000");
+        Assert.NotEqual(start, fox.transform.position);
         void Meet()
         {
             Do("frames 20");
@@ -104,7 +107,7 @@ public class ShopTests : Play
         Do("frames 50");
         Assert.True(Vector3.Distance(fox.transform.position, player.position) < distance - 5);
 
-        player.position = fox.transform.position;
+        player.position = fox.transform.position = new Vector3(-30, 0, -30);
         var wolf = ((GameObject)Object.Instantiate(Resources.Load("BotWolf"), player.position, Quaternion.identity)).GetComponent<BotController>();
         Do("frames 1000");
         Assert.True(wolf.healthCurrent < wolf.healthMax);
