@@ -7,6 +7,7 @@ public class IfYouBuyItIGiveYouMoney : MonoBehaviour {
 
 	public void getMoney () {
 		GetComponent<GameManager>().playerInfo.xpCurrency += money;
+		PlayerPrefs.SetInt("xpCurrency", GetComponent<GameManager>().playerInfo.xpCurrency);
 		PlayerPrefs.SetInt("money", money);
 	}
 }

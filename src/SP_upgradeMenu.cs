@@ -150,12 +150,12 @@ public class SP_upgradeMenu : MonoBehaviour {
         // SP -= item lvl price
         PlayerPrefs.SetInt("AvailableSkillPoints", PlayerPrefs.GetInt("AvailableSkillPoints") - PlayerPrefs.GetInt(item));
 
-        //Refresh the window and the stats
-        UpdateWindow();
-        UpdateStatsInOtherScripts();
         if (index == 3) {
             gameManager.playerInfo.allyAmount++;
         }
+        //Refresh the window and the stats
+        UpdateWindow();
+        UpdateStatsInOtherScripts();
 
         FindObjectOfType<LANRIDORFlurry>().pSetEventKeyVal("Player upgraded skill",index.ToString());
     }

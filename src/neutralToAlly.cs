@@ -127,6 +127,7 @@ public class neutralToAlly : MonoBehaviour {
 				// Each recruit also grants one child allowance, which the breeding branch spends.
 				plGm.GetComponent<GameManager>().playerInfo.childAmount ++;
 				Debug.Log("Child" + plGm.GetComponent<GameManager>().playerInfo.childAmount);
+				ally = null;
 			}
 		} else if(allyLover != null){
 			Debug.Log("####Chilllld  " + plGm.GetComponent<GameManager>().playerInfo.childAmount);

@@ -41,6 +41,11 @@ public class PlayerTests : Play
         Assert.Equal(GameManager.GameState.Play, gm.gameState);
         Do("joy 0 1", "frames 20");
         Assert.True(player.position.z > 1);
+
+        // A new start reads the file that SaveTutor saved.
+        PlayerPrefs.Path = PlayerPrefs.Path;
+        Game();
+        Assert.Equal(1000, gm.playerInfo.xpCurrency);
     }
 
     [Fact]

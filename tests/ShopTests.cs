@@ -55,7 +55,7 @@ public class ShopTests : Play
         gm.playerInfo.xpCurrency = 1500;
         Do("click SkillWindow BTN_BuyExp", "click SkillWindow BTN_BuyExp", "click SkillWindow LvlUP", "click SkillWindow BTN_UpgradeSkill 3");
         Assert.Equal(500, gm.playerInfo.xpCurrency);
-        Assert.Equal((1, 1), (gm.playerInfo.allyAmount, PlayerPrefs.GetInt("AvailableSkillPoints")));
+        Assert.Equal((1, 1, 1), (gm.playerInfo.allyAmount, PlayerPrefs.GetInt("allyAmount"), PlayerPrefs.GetInt("AvailableSkillPoints")));
         Assert.Equal("1", Get<Text>("HerdMaxAmount").text);
         Assert.Equal(0.1f, Get<Image>("Bar_Herd").fillAmount);
         Assert.Equal(12, gm.SPCurrentScores);
@@ -93,11 +93,12 @@ public class ShopTests : Play
         Assert.True(fox.GetComponent<allyScript>().isAlly);
         Assert.Equal((1, 0, 1), (gm.playerInfo.MyAlly, gm.playerInfo.allyAmount, gm.playerInfo.childAmount));
 
-        Meet();
+        Do("frames 30");
         Assert.True(Find("btnGetChild").activeSelf);
         Do("click Player GetOverHere", "frames 1");
         var child = GameObject.Find("Child(Clone)");
-        Assert.Equal((1, 0), (gm.playerInfo.MyChildren, gm.playerInfo.childAmount));
+        Assert.Equal((1, 1, 0), (gm.playerInfo.MyAlly, gm.playerInfo.MyChildren, gm.playerInfo.childAmount));
+        Assert.InRange(Vector3.Distance(child.transform.position, fox.transform.position), 2, 3.5f);
         Assert.True(child.GetComponent<allyScript>().isAlly && child.CompareTag("ally"));
         Assert.Equal(0.6f, child.transform.localScale.x);
         Assert.Equal("neutral", ((GameObject)Resources.Load("Child")).tag);
