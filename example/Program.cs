@@ -21,8 +21,20 @@ public static class Program
         PlayerPrefs.Save();
     }
 
-    // Runs one command and returns what it prints.
+    // Runs one command and returns what it prints; a mistyped number is answered with what was wrong.
     public static string Run(string line)
+    {
+        try
+        {
+            return Command(line);
+        }
+        catch (Exception e) when (e is FormatException || e is OverflowException)
+        {
+            return e.Message + "\n";
+        }
+    }
+
+    static string Command(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         switch (words.FirstOrDefault())

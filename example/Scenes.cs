@@ -156,7 +156,8 @@ public static class Scenes
         for (int i = 0; i < radar.gr.Length; i++)
             radar.gr[i] = Picture("dot" + i, radar.gameObject).gameObject;
         Picture("MapArrow", hud).gameObject.AddComponent<Map_ArrowRotator>();
-        Go("SingleJoyBack", hud).AddComponent<GUITexture>();
+        // A GUITexture is not a child of the UI screens: found whichever screen is up.
+        Go("SingleJoyBack").AddComponent<GUITexture>();
 
         var buttons = Go("GameMenu", hud);
         pc.btnFood = Closed(Press("btnFood", buttons).gameObject);

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +30,9 @@ public class MenuTests : Play
     public void M2_PlayAnOpenLevelButNotALockedOne()
     {
         Engine.Load("menu");
+        var answer = Do("click Menu LoadLevel abc", "frames x");
+        Assert.Contains("'abc'", answer);
+        Assert.Contains("'x'", answer);
         Do("click Menu LoadLevel 2", "frames 1");
         Assert.False(PlayerPrefs.HasKey("LevelCurrent"));
         Assert.False(Find("textLoading").activeSelf);
@@ -57,22 +58,12 @@ public class MenuTests : Play
     [Fact]
     public void M4_LinksOpenTheirAddress()
     {
-        var console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            Engine.Load("menu");
-            Do("click Menu OpenGameURL https://example.com/a", "click Menu OpenUrlYouTube");
-            Game();
-            Do("click GameManager OpenGameURL https://example.com/b");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("OpenURL: https://example.com/a", output.ToString());
-        Assert.Contains("OpenURL: https://www.youtube.com/channel/", output.ToString());
-        Assert.Contains("OpenURL: https://example.com/b", output.ToString());
+        Engine.Load("menu");
+        var output = Printed("click Menu OpenGameURL https://example.com/a", "click Menu OpenUrlYouTube");
+        Game();
+        output += Printed("click GameManager OpenGameURL https://example.com/b");
+        Assert.Contains("OpenURL: https://example.com/a", output);
+        Assert.Contains("OpenURL: https://www.youtube.com/channel/", output);
+        Assert.Contains("OpenURL: https://example.com/b", output);
     }
 }

@@ -24,6 +24,23 @@ public abstract class Play : IDisposable
 
     protected static string Do(params string[] commands) => string.Concat(commands.Select(Program.Run));
 
+    // What the commands print to the console, such as a script's exception or a log line.
+    protected static string Printed(params string[] commands)
+    {
+        var console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            Do(commands);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     // The game scene, past the tutorial unless the test wants it.
     protected static void Game(bool tutorDone = true)
     {

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -86,7 +84,7 @@ public class WorldTests : Play
         Game();
         player.position = new Vector3(9, 0, 9);
         pc.healthCurrent = 0;
-        Do("frames 1", "click GameManager NewLife", "frames 40");
+        Assert.DoesNotContain("Exception", Printed("frames 1", "click GameManager NewLife", "frames 40"));
         Assert.Equal(100, gm.playerInfo.xpCurrency);
         Assert.Equal(100, pc.healthCurrent);
         Assert.Equal(Vector3.zero, player.position);
@@ -125,12 +123,7 @@ public class WorldTests : Play
         Do("click GameManager IsPauseFalse", "click GameManager ChangeState Play", "frames 20");
         Assert.True(player.position.z > 1);
 
-        var console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        Do("click GameManager ChangeState Sleep");
-        Console.SetOut(console);
-        Assert.Contains("STATE NOT FOUND!", output.ToString());
+        Assert.Contains("STATE NOT FOUND!", Printed("click GameManager ChangeState Sleep"));
         Assert.Equal(GameManager.GameState.Play, gm.gameState);
     }
 
