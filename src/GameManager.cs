@@ -104,8 +104,8 @@ public class GameManager : MonoBehaviour
     void Awake() {
         
 
-        LoadPlayerData();
         ChangeState("Play");
+        LoadPlayerData();
     }
 
     void Update() {
@@ -207,6 +207,7 @@ public class GameManager : MonoBehaviour
         SavePlayerData();
         gameState = GameState.Win;
         Time.timeScale = 0;
+        isPause = true;
         screenGame.SetActive(false);
         screenWin.SetActive(true);
         PlayerPrefs.SetFloat("ADS_Timer", (Time.time % 180.0f));

@@ -36,7 +36,7 @@ public class Optimizer : MonoBehaviour {
 				if(x >= g.Length){
 					x = 0;
 				}
-				if(g[x] != null){
+				if(x < g.Length && g[x] != null){
 					vdist = trg[x].position - tr.position;
 					
 					if(g[x].activeSelf){

@@ -456,7 +456,7 @@ public class PlayerController : MonoBehaviour {
 			SoundPlay("soundAngry");
 
 			healthCurrent -= 5;
-			Damage = Damage * 2;
+			Damage = defaultDamage * 2;
 			speedTimer = 5f;
 		}
 	}
@@ -671,6 +671,7 @@ public class PlayerController : MonoBehaviour {
 		healthCurrent = healthMax;
 		energyCurrent = energyMax;
 		foodCurrent = foodMax;
+		anim.enabled = true;
 		GameManager.Instance.screenGame.SetActive(true);
 		gm.screenLose.SetActive (false);
 		GameManager.Instance.gameState = GameManager.GameState.Play;
@@ -695,7 +696,7 @@ public class PlayerController : MonoBehaviour {
 				healthCurrent = 25;
 				foodCurrent = 25;
 				energyCurrent = 25;
-				Destroy(anim);
+				anim.enabled = false;
 				SoundPlay("soundPlayerDamage");
 				gm.Lose();
 			}

@@ -137,9 +137,6 @@ public class SP_upgradeMenu : MonoBehaviour {
         // Update player control data (Ex. Damage multiplier / Speed multiplier
         playerController.dmg_multiplier = (1.0f + (float)PlayerPrefs.GetInt("Skill_0_lvl") / MAXUPGRADE)*(1+PlayerPrefs.GetInt("Horn",0));
         playerController.runSpeed_multiplier = 1.0f + (float)PlayerPrefs.GetInt("Skill_1_lvl") / MAXUPGRADE; 
-
-        GameManager.Instance.SPCurrentScores -= 2;
-        PlayerPrefs.SetInt("SPCurrentScores",GameManager.Instance.SPCurrentScores);
     }
 
     public void BTN_UpgradeSkill(int index) // Called when "<--Upgrade-->" button is pressed
@@ -156,17 +153,18 @@ public class SP_upgradeMenu : MonoBehaviour {
         //Refresh the window and the stats
         UpdateWindow();
         UpdateStatsInOtherScripts();
+        GameManager.Instance.SPCurrentScores -= 2;
+        PlayerPrefs.SetInt("SPCurrentScores",GameManager.Instance.SPCurrentScores);
 
         FindObjectOfType<LANRIDORFlurry>().pSetEventKeyVal("Player upgraded skill",index.ToString());
     }
 
     public void BTN_BuyExp() {
         if (gameManager.playerInfo.xpCurrency >= 1000) {
+            gameManager.playerInfo.xpCurrency -= 1000;
             LvlUP();
             UpdateWindow();
 
-            gameManager.playerInfo.xpCurrency -= 1000;
-            
         }
 
         FindObjectOfType<LANRIDORFlurry>().pSetEventStr("Buy Exp for money");

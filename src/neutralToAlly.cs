@@ -59,19 +59,19 @@ public class neutralToAlly : MonoBehaviour {
 				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL < 5){
 					textLvl.GetComponent<UnityEngine.UI.Text>().text = "Increase your herd points to recruit new fox";
 				}
-				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL < 15 && plGm.GetComponent<GameManager>().playerInfo.PLEVEL > 5){
+				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL < 15 && plGm.GetComponent<GameManager>().playerInfo.PLEVEL >= 5){
 					textLvl.GetComponent<UnityEngine.UI.Text>().text = "Increase your herd points to recruit new fox";
 				}
-				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL < 25 && plGm.GetComponent<GameManager>().playerInfo.PLEVEL > 15){
+				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL < 25 && plGm.GetComponent<GameManager>().playerInfo.PLEVEL >= 15){
 					textLvl.GetComponent<UnityEngine.UI.Text>().text = "Increase your herd points to recruit new fox";
 				}
-				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL < 30 && plGm.GetComponent<GameManager>().playerInfo.PLEVEL > 25){
+				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL < 30 && plGm.GetComponent<GameManager>().playerInfo.PLEVEL >= 25){
 					textLvl.GetComponent<UnityEngine.UI.Text>().text = "Increase your herd points to recruit new fox";
 				}
-				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL < 35 && plGm.GetComponent<GameManager>().playerInfo.PLEVEL > 30){
+				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL < 35 && plGm.GetComponent<GameManager>().playerInfo.PLEVEL >= 30){
 					textLvl.GetComponent<UnityEngine.UI.Text>().text = "Increase your herd points to recruit new fox";
 				}
-				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL < 50 && plGm.GetComponent<GameManager>().playerInfo.PLEVEL > 35){
+				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL < 50 && plGm.GetComponent<GameManager>().playerInfo.PLEVEL >= 35){
 					textLvl.GetComponent<UnityEngine.UI.Text>().text = "Increase your herd points to recruit new fox";
 				}
 				Instantiate(allyConvas);

@@ -58,10 +58,10 @@ public class ShopTests : Play
         Assert.Equal((1, 1, 1), (gm.playerInfo.allyAmount, PlayerPrefs.GetInt("allyAmount"), PlayerPrefs.GetInt("AvailableSkillPoints")));
         Assert.Equal("1", Get<Text>("HerdMaxAmount").text);
         Assert.Equal(0.1f, Get<Image>("Bar_Herd").fillAmount);
-        Assert.Equal(12, gm.SPCurrentScores);
+        Assert.Equal(14, gm.SPCurrentScores);
 
-        Do("click GameManager LevelRestart", "frames 2");
-        Assert.Equal((12, 1), (gm.SPCurrentScores, gm.playerInfo.allyAmount));
+        Do("click GameManager LevelRestart", "frames 2", "click SkillWindow SetActive true");
+        Assert.Equal((14, 1), (gm.SPCurrentScores, gm.playerInfo.allyAmount));
     }
 
     [Fact]

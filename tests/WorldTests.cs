@@ -79,6 +79,15 @@ public class WorldTests : Play
         Assert.Equal(100, pc.healthCurrent);
         Assert.False(Find("screenLose").activeSelf);
 
+        // Hunger kills in level mode; the fox keeps its Animation through a new life.
+        pc.healthCurrent = 1;
+        pc.foodCurrent = 1;
+        Do("frames 210");
+        Assert.True(Find("screenLose").activeSelf);
+        gm.playerInfo.xpCurrency = 500;
+        Do("click GameManager NewLife", "frames 40");
+        Assert.True(pc.anim != null && pc.anim.enabled);
+
         PlayerPrefs.SetInt("GAMEMODE", 1);
         PlayerPrefs.SetInt("xpCurrency", 600);
         Game();
@@ -107,6 +116,7 @@ public class WorldTests : Play
         Assert.True(Find("screenWin").activeSelf);
         Assert.False(Find("GameMenu").activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("LevelEnded"));
+        Do("frames 1");
         Assert.Equal(0, Time.timeScale);
         Do("click GameManager LevelNext", "frames 1");
         Assert.Equal(1, Time.timeScale);
