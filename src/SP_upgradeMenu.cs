@@ -164,7 +164,6 @@ public class SP_upgradeMenu : MonoBehaviour {
             gameManager.playerInfo.xpCurrency -= 1000;
             LvlUP();
             UpdateWindow();
-
         }
 
         FindObjectOfType<LANRIDORFlurry>().pSetEventStr("Buy Exp for money");
