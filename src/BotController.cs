@@ -56,8 +56,8 @@ public class BotController : MonoBehaviour{
 	
 	public bool moveback;
 	
-	private float ddd;
-	private float dddxy;
+	private float sqrDistToPlayer;
+	private float sqrDistToPlayerXZ;
 	
 	public bool iNeed;
 	
@@ -202,7 +202,7 @@ public class BotController : MonoBehaviour{
 
 	// Update is called once per frame
 	void Update () {
-		if((int)gm.gameState == (int) GameManager.GameState.Play){
+		if(gm.gameState == GameManager.GameState.Play){
 			if(!isded){
 				
 				if(healthCurrent > 0){
@@ -236,15 +236,15 @@ public class BotController : MonoBehaviour{
 					
 					if(gameObject.CompareTag("Animal")){
 						
-						ddd = (trThis.position - trPlayer.position).sqrMagnitude;
+						sqrDistToPlayer = (trThis.position - trPlayer.position).sqrMagnitude;
 						
-						dddxy = (new Vector3(trThis.position.x,0,trThis.position.z) - new Vector3(trPlayer.position.x,0,trPlayer.position.z)).sqrMagnitude;
+						sqrDistToPlayerXZ = (new Vector3(trThis.position.x,0,trThis.position.z) - new Vector3(trPlayer.position.x,0,trPlayer.position.z)).sqrMagnitude;
 						
-						if(dddxy > DISTTODESTROYSQR && !iNeed){
+						if(sqrDistToPlayerXZ > DISTTODESTROYSQR && !iNeed){
 							Destroy(gameObject);
 						}
 						
-						if(ddd < distToFollow){
+						if(sqrDistToPlayer < distToFollow){
 							if(Mathf.Abs(trThis.position.y - trPlayer.position.y) < 1.6f){
 								
 								if(agressive){
@@ -261,7 +261,7 @@ public class BotController : MonoBehaviour{
 										transform.rotation = Quaternion.Euler(0,tq.eulerAngles.y+180,0);
 									}
 									
-									if(ddd < distToAttack*0.75f){
+									if(sqrDistToPlayer < distToAttack*0.75f){
 										ChangeState(AATTACK);
 									}
 									
@@ -293,7 +293,7 @@ public class BotController : MonoBehaviour{
 											}
 										}
 										
-										if(ddd > distToAttack*2){
+										if(sqrDistToPlayer > distToAttack*2){
 											ChangeState(ARUN);
 										}
 										
@@ -302,7 +302,7 @@ public class BotController : MonoBehaviour{
 										timeAttack -= Time.deltaTime;
 									}
 									
-									if(ddd < distToAttack*0.75f){
+									if(sqrDistToPlayer < distToAttack*0.75f){
 										runSpeed = speedAnimal/4;
 									}else{
 										runSpeed = speedAnimal;
@@ -323,9 +323,9 @@ public class BotController : MonoBehaviour{
 							
 						}
 					}else if(gameObject.CompareTag("food")){
-						ddd = (trThis.position - trPlayer.position).sqrMagnitude;
+						sqrDistToPlayer = (trThis.position - trPlayer.position).sqrMagnitude;
 						
-						if(ddd > DISTTODESTROYSQR/1.6f && !iNeed){
+						if(sqrDistToPlayer > DISTTODESTROYSQR/1.6f && !iNeed){
 							Destroy(gameObject);
 						}
 						
