@@ -16,10 +16,9 @@ public class fadeStats : MonoBehaviour {
 	// Update is called once per frame
 	void Update () { 
 		if(im.color.a > 0){
-			// This local Color shadows the field's name; the else branch uses the int counter.
-			Color sas = im.color;
-			sas.a -= Time.deltaTime * 1.1f;
-			im.color = sas;
+			Color color = im.color;
+			color.a -= Time.deltaTime * 1.1f;
+			im.color = color;
 		} else {
 			if(sas > 0){ 
 				im.color = new Color(1,1,1,1);
