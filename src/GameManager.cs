@@ -278,8 +278,7 @@ public class GameManager : MonoBehaviour
     public void SaveTutor()
     {
         PlayerPrefs.SetInt("tutor", 1);
-        int m = PlayerPrefs.GetInt("money", 0);
-        if (m == 0 && GetComponent<IfYouBuyItIGiveYouMoney>().enabled)
+        if (PlayerPrefs.GetInt("money", 0) == 0 && GetComponent<IfYouBuyItIGiveYouMoney>().enabled)
         {
             GetComponent<IfYouBuyItIGiveYouMoney>().getMoney();
         }

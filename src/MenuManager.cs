@@ -65,8 +65,7 @@ public class MenuManager : MonoBehaviour {
     void Start()
     {
         LoadPlayerData();
-        int lev = PlayerPrefs.GetInt("lvls", 0);
-        if (lev == 0)
+        if (PlayerPrefs.GetInt("lvls", 0) == 0)
         {
             modes.SetActive(true);
             lvls.SetActive(false);

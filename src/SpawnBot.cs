@@ -152,7 +152,7 @@ public class SpawnBot : MonoBehaviour {
             Foods = GameObject.FindGameObjectsWithTag("water");
             for (int i = 0; i < Foods.Length; i++)
             {
-                d = new Vector2(Foods[i].transform.position.x - transform.position.x, Foods[i].transform.position.z - transform.position.z).sqrMagnitude; ;
+                d = new Vector2(Foods[i].transform.position.x - transform.position.x, Foods[i].transform.position.z - transform.position.z).sqrMagnitude;
                 if (d < md)
                 {
                     md = d;
@@ -161,8 +161,7 @@ public class SpawnBot : MonoBehaviour {
 
             if (md > 5)
             {
-                Vector3 _v = transform.position;
-                g = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, _v, Quaternion.Euler(0, Random.Range(0, 359), 0)) as GameObject;
+                g = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, transform.position, Quaternion.Euler(0, Random.Range(0, 359), 0)) as GameObject;
                 g.transform.SetParent(trBots);
                 g.name = botToSpawn.NameInResources;
             }

@@ -160,7 +160,7 @@ public class neutralToAlly : MonoBehaviour {
 					hChild.GetComponent<CapsuleCollider>().radius = 1.4f;
 					hChild.GetComponent<CapsuleCollider>().center = new Vector3(0,1.7f,0.27f);
 					hChild.tag = "ally";
-					GameObject baby = Instantiate(hChild, new Vector3(allyLover.transform.position.x + 2, allyLover.transform.position.y, allyLover.transform.position.z + 2), allyLover.transform.rotation) as GameObject;
+					Instantiate(hChild, new Vector3(allyLover.transform.position.x + 2, allyLover.transform.position.y, allyLover.transform.position.z + 2), allyLover.transform.rotation);
 					hChild.GetComponent<allyScript>().iAmYourChild = false;
 					hChild.GetComponent<SphereCollider>().enabled = false;
 					hChild.GetComponent<allyScript>().isAlly = false;
