@@ -271,7 +271,7 @@ public class GameManager : MonoBehaviour
             ChangeState("Play");
         }
 
-        GetComponent<PlayerController>().dmg_multiplier = (1.0f + (float)PlayerPrefs.GetInt("Skill_0_lvl",0) / 10.0f)*(1 + PlayerPrefs.GetInt("Horn", 0));
+        GetComponent<PlayerController>().dmg_multiplier = (1.0f + PlayerPrefs.GetInt("Skill_0_lvl",0) / 10.0f)*(1 + PlayerPrefs.GetInt("Horn", 0));
         
     }
 

@@ -62,10 +62,10 @@ public class SP_upgradeMenu : MonoBehaviour {
         HerdMaxAmount.text = UpgradeLevel_Herd.ToString();
 
         // Sets the skill upgrade bar
-        Bar_Damage.fillAmount = (float)PlayerPrefs.GetInt("Skill_0_lvl") / MAXUPGRADE;
-        Bar_Speed.fillAmount = (float)PlayerPrefs.GetInt("Skill_1_lvl") / MAXUPGRADE;
-        Bar_Dash.fillAmount = (float)PlayerPrefs.GetInt("Skill_2_lvl") / MAXUPGRADE;
-        Bar_Herd.fillAmount = (float)PlayerPrefs.GetInt("Skill_3_lvl") / MAXUPGRADE;
+        Bar_Damage.fillAmount = PlayerPrefs.GetInt("Skill_0_lvl") / MAXUPGRADE;
+        Bar_Speed.fillAmount = PlayerPrefs.GetInt("Skill_1_lvl") / MAXUPGRADE;
+        Bar_Dash.fillAmount = PlayerPrefs.GetInt("Skill_2_lvl") / MAXUPGRADE;
+        Bar_Herd.fillAmount = PlayerPrefs.GetInt("Skill_3_lvl") / MAXUPGRADE;
 
         // If we have enough SP to upgrade a skill, then make the "Upgrade" button available
         if (AvailableSP > UpgradeLevel_Damage && UpgradeLevel_Damage < MAXUPGRADE)
@@ -135,8 +135,8 @@ public class SP_upgradeMenu : MonoBehaviour {
 	void UpdateStatsInOtherScripts()
     {
         // Update player control data (Ex. Damage multiplier / Speed multiplier
-        playerController.dmg_multiplier = (1.0f + (float)PlayerPrefs.GetInt("Skill_0_lvl") / MAXUPGRADE)*(1+PlayerPrefs.GetInt("Horn",0));
-        playerController.runSpeed_multiplier = 1.0f + (float)PlayerPrefs.GetInt("Skill_1_lvl") / MAXUPGRADE; 
+        playerController.dmg_multiplier = (1.0f + PlayerPrefs.GetInt("Skill_0_lvl") / MAXUPGRADE)*(1+PlayerPrefs.GetInt("Horn",0));
+        playerController.runSpeed_multiplier = 1.0f + PlayerPrefs.GetInt("Skill_1_lvl") / MAXUPGRADE; 
     }
 
     public void BTN_UpgradeSkill(int index) // Called when "<--Upgrade-->" button is pressed
